@@ -1,0 +1,25 @@
+using System;
+using UnityEngine.InputSystem;
+
+/// <summary>
+/// The game's input actions, as the Input System generates them from its action map: the Player
+/// map's Move, Jump, B and StartEntrer on the gamepad.
+/// </summary>
+public class PlayerControls
+{
+    public PlayerActions Player { get; } = new PlayerActions();
+
+    public void Enable() => Array.ForEach(Player.All, action => action.Enable());
+
+    public void Disable() => Array.ForEach(Player.All, action => action.Disable());
+
+    public class PlayerActions
+    {
+        public InputAction Move { get; } = new InputAction("Move", "<Gamepad>/leftStick");
+        public InputAction Jump { get; } = new InputAction("Jump", "<Gamepad>/buttonSouth");
+        public InputAction B { get; } = new InputAction("B", "<Gamepad>/buttonEast");
+        public InputAction StartEntrer { get; } = new InputAction("StartEntrer", "<Gamepad>/start");
+
+        public InputAction[] All => new[] { Move, Jump, B, StartEntrer };
+    }
+}
