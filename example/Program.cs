@@ -90,19 +90,19 @@ public static class Program
 
     private static FieldInfo Field(object target, string name) => target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 
-    private static GameObject Box(string name, float x, float y, float width, float height, string tag = null)
+    private static GameObject Box(string name, float x, float y, float width, float height, string tag = null, bool trigger = false)
     {
         GameObject box = new GameObject(name) { tag = tag };
         box.transform.position = new Vector3(x, y);
-        box.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        BoxCollider2D collider = box.AddComponent<BoxCollider2D>();
+        collider.size = new Vector2(width, height);
+        collider.isTrigger = trigger;
         return box;
     }
 
     private static Item MakeItem(string name, float x)
     {
-        GameObject box = Box(name, x, 0.5f, 1, 1);
-        box.GetComponent<BoxCollider2D>().isTrigger = true;
-        Item item = box.AddComponent<Item>();
+        Item item = Box(name, x, 0.5f, 1, 1, trigger: true).AddComponent<Item>();
         Field(item, "nom").SetValue(item, name);
         Field(item, "icone").SetValue(item, new Sprite { texture = new Texture2D { name = name } });
         return item;
@@ -138,8 +138,7 @@ public static class Program
         follow.player = player.transform;
         follow.followTime = 0.3f;
 
-        GameObject npc = Box("NPC", -7, 1, 3, 2);
-        npc.GetComponent<BoxCollider2D>().isTrigger = true;
+        GameObject npc = Box("NPC", -7, 1, 3, 2, trigger: true);
         Structure structure = npc.AddComponent<Structure>();
         structure.timePerText = 0.02f;
         structure.speedText = 0.02f;

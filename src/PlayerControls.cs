@@ -2,8 +2,7 @@ using System;
 using UnityEngine.InputSystem;
 
 /// <summary>
-/// The game's input actions, as the Input System generates them from its action map: the Player
-/// map's Move, Jump, B and StartEntrer on the gamepad.
+/// The game's gamepad actions, as the Input System generates them from its Player action map.
 /// </summary>
 public class PlayerControls
 {

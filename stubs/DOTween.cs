@@ -16,8 +16,7 @@ namespace DG.Tweening
     {
         private static readonly Random random = new Random();
 
-        // For duration, moves the transform each frame by a fresh offset of at most strength in
-        // place of the last one, which is undone at the end.
+        // Each frame a fresh offset of at most strength takes the last one's place; none at the end.
         public static void DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut, ShakeRandomnessMode randomnessMode) =>
             Engine.StartCoroutine(Shake(target, duration, strength));
 

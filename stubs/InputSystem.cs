@@ -20,8 +20,7 @@ namespace UnityEngine.InputSystem
 
         public void Disable() => enabled.Remove(this);
 
-        // The host sets the control at path (a Vector2 for a stick, 1f or 0f for a button): each
-        // enabled action bound to it fires performed, or canceled when the value is back to zero.
+        // The host sets a stick to a Vector2 or a button to 1f or 0f; zero fires canceled.
         public static void SetControl(string path, object value)
         {
             bool released = value.Equals(Vector2.zero) || value.Equals(0f);

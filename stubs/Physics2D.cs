@@ -40,7 +40,7 @@ namespace UnityEngine
         internal Vector2 min => (Vector2)transform.position - size * 0.5f;
         internal Vector2 max => (Vector2)transform.position + size * 0.5f;
 
-        // How deep the boxes overlap on each axis; negative where they are apart.
+        // Negative on an axis where the boxes are apart.
         internal Vector2 Overlap(BoxCollider2D other) => new Vector2(
             Math.Min(max.x, other.max.x) - Math.Max(min.x, other.min.x),
             Math.Min(max.y, other.max.y) - Math.Max(min.y, other.min.y));
@@ -64,13 +64,12 @@ namespace UnityEngine
         private static List<BoxCollider2D> Boxes() =>
             Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<BoxCollider2D>()).Where(b => b != null).ToList();
 
-        // The nearest box on the mask that the ray crosses within distance.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             RaycastHit2D hit = new RaycastHit2D();
             foreach (BoxCollider2D box in Boxes().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
             {
-                // Where the ray crosses each side; a zero direction gives infinities that say in or out.
+                // Where the ray crosses each side; a zero direction gives infinities.
                 float x1 = (box.min.x - origin.x) / direction.x, x2 = (box.max.x - origin.x) / direction.x;
                 float y1 = (box.min.y - origin.y) / direction.y, y2 = (box.max.y - origin.y) / direction.y;
                 float enter = Math.Max(0, Math.Max(Math.Min(x1, x2), Math.Min(y1, y2)));
@@ -83,8 +82,7 @@ namespace UnityEngine
             return hit;
         }
 
-        // Moves each body, pushes it out of solid boxes, then sends the contacts and trigger
-        // overlaps that began or ended this frame.
+        // Moves the bodies, then sends the contacts and trigger overlaps that began or ended.
         internal static void Step()
         {
             List<BoxCollider2D> boxes = Boxes();
@@ -101,23 +99,18 @@ namespace UnityEngine
                 body.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
                 foreach (BoxCollider2D other in boxes.Where(b => b != body))
                 {
+                    bool trigger = body.isTrigger || other.isTrigger;
                     Vector2 overlap = body.Overlap(other);
-                    bool inside = overlap.x > 0 && overlap.y > 0;
-                    if (body.isTrigger || other.isTrigger)
-                    {
-                        if (inside)
-                        {
-                            nowOverlapping.Add((body, other));
-                        }
-                        continue;
-                    }
-                    if (inside)
+                    if (!trigger && overlap.x > 0 && overlap.y > 0)
                     {
                         PushOut(body.transform, rb, other.transform.position, overlap);
+                        overlap = body.Overlap(other);
                     }
-                    if (body.Overlap(other).x > -0.01f && body.Overlap(other).y > -0.01f)
+                    // A trigger counts while the boxes overlap, a contact while they touch.
+                    float skin = trigger ? 0 : 0.01f;
+                    if (overlap.x > -skin && overlap.y > -skin)
                     {
-                        nowTouching.Add((body, other));
+                        (trigger ? nowOverlapping : nowTouching).Add((body, other));
                     }
                 }
             }
@@ -148,7 +141,6 @@ namespace UnityEngine
             }
         }
 
-        // Sends the message to both objects of each pair that is in now but not in before.
         private static void Notify(Pairs before, Pairs now, string message)
         {
             foreach ((BoxCollider2D a, BoxCollider2D b) in now.Except(before))

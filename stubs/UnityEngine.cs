@@ -38,7 +38,7 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        // One frame of a critically damped spring per axis.
+        // A critically damped spring per axis.
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
             float omega = 2 / smoothTime;
@@ -102,7 +102,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = AddComponent<Transform>();
+            transform = new Transform { gameObject = this };
             Engine.objects.Add(this);
         }
 
@@ -110,19 +110,13 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
 
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
 
-        internal MonoBehaviour[] Behaviours() => components.OfType<MonoBehaviour>().ToArray();
+        internal T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        // A Transform such as a RectTransform takes the place of the object's transform.
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
-            if (component is Transform added)
-            {
-                components.Remove(transform);
-                transform = added;
-            }
             components.Add(component);
             if (component is MonoBehaviour behaviour)
             {
@@ -133,17 +127,7 @@ namespace UnityEngine
             return component;
         }
 
-        public void SetActive(bool value)
-        {
-            if (value != activeSelf)
-            {
-                activeSelf = value;
-                foreach (MonoBehaviour behaviour in Behaviours())
-                {
-                    behaviour.Send(value ? "OnEnable" : "OnDisable");
-                }
-            }
-        }
+        public void SetActive(bool value) => activeSelf = value;
     }
 
     public class Component : Object
@@ -237,13 +221,12 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> pendingStarts = new List<MonoBehaviour>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        private static readonly List<(IEnumerator routine, int frame, float resumeAt)> coroutines = new List<(IEnumerator, int, float)>();
+        private static readonly List<(IEnumerator routine, float resumeAt)> coroutines = new List<(IEnumerator, float)>();
         private static float scroll;
         private static int frame;
 
         private static float time => frame * Time.deltaTime;
 
-        // The key goes down, and the wheel turns, in the next frame.
         public static void PressKey(KeyCode key) => keysDown.Add(key);
 
         public static void Scroll(float delta) => scroll = delta;
@@ -259,7 +242,7 @@ namespace UnityEngine
             Broadcast("Update");
             foreach (var coroutine in coroutines.ToArray())
             {
-                if (coroutine.frame < frame && time >= coroutine.resumeAt - 0.001f)
+                if (time >= coroutine.resumeAt - 0.001f)
                 {
                     coroutines.Remove(coroutine);
                     StartCoroutine(coroutine.routine);
@@ -273,16 +256,13 @@ namespace UnityEngine
             frame++;
         }
 
-        private static void Broadcast(string message)
-        {
-            Array.ForEach(objects.ToArray(), gameObject => Send(gameObject, message));
-        }
+        private static void Broadcast(string message) => Array.ForEach(objects.ToArray(), gameObject => Send(gameObject, message));
 
         internal static void Send(GameObject gameObject, string message, params object[] args)
         {
             if (gameObject.activeSelf)
             {
-                foreach (MonoBehaviour behaviour in gameObject.Behaviours())
+                foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
                 {
                     behaviour.Send(message, args);
                 }
@@ -298,19 +278,19 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine((e.InnerException ?? e).Message);
+                Exception cause = e.InnerException ?? e;
+                Console.Error.WriteLine($"{cause.GetType().Name}: {cause.Message}");
             }
         }
 
-        // Runs the first step now; a WaitForSeconds resumes once its time has passed, anything else
-        // next frame.
+        // Runs the first step now; the next waits for a WaitForSeconds' time, and at least a frame.
         internal static void StartCoroutine(IEnumerator routine)
         {
             bool running = false;
             Guard(() => running = routine.MoveNext());
             if (running)
             {
-                coroutines.Add((routine, frame, time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0)));
+                coroutines.Add((routine, time + Math.Max(Time.deltaTime, (routine.Current as WaitForSeconds)?.seconds ?? 0)));
             }
         }
     }
