@@ -95,9 +95,8 @@ public class Inventory : MonoBehaviour
         itemList.Remove(item);
         for (int i = 0; i < imageItemUI.Length; i++)
         {
-            // This clears the first filled slot, which is not necessarily the slot showing the
-            // dropped item's icon.
-            if(imageItemUI[i].GetComponent<RawImage>().texture != null)
+            // This clears the slot showing the dropped item's icon.
+            if(imageItemUI[i].GetComponent<RawImage>().texture == item.GetIcone().texture)
             {
                 imageItemUI[i].GetComponent<RawImage>().texture = null;
                 break;
@@ -110,17 +109,17 @@ public class Inventory : MonoBehaviour
         Event e = Event.current;
         if (e.isScrollWheel)
         {
-            // Scrolling with a positive delta raises the index but moves the cursor left. A
+            // Scrolling with a positive delta raises the index and moves the cursor right. A
             // negative delta does the opposite.
             if(e.delta.y > 0)
             {
                 ItemChoisi++;
-                curseur.anchoredPosition -= new Vector2(100,0);
+                curseur.anchoredPosition += new Vector2(100,0);
             }
             if (e.delta.y < 0)
             {
                 ItemChoisi--;
-                curseur.anchoredPosition += new Vector2(100, 0);
+                curseur.anchoredPosition -= new Vector2(100, 0);
             }
 
         }

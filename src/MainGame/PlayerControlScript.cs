@@ -101,8 +101,8 @@ namespace MainGame
             {
                 isGround = true;
             }
-            // Wall contact is registered only if the player is grounded at that moment.
-            if (collision.gameObject.CompareTag("Wall") && isGround == true)
+            // Wall contact is registered whether or not the player is grounded.
+            if (collision.gameObject.CompareTag("Wall"))
             {
                 isOnWall = true;
             }
