@@ -29,10 +29,40 @@ public class GameTests
     }
 
     [Fact]
+    public void JumpRisesAndLandsButNotAgainInTheAir()
+    {
+        Assert.Equal("y=1.78 ground=False | y=2.13 ground=False | y=0.50 ground=True",
+            Found(Play("press buttonSouth, wait 10, show, press buttonSouth, wait 3, show, wait 60, show"), "y=\\S+ ground=\\S+"));
+    }
+
+    [Fact]
     public void WallJumpPushesAnAirbornePlayerAway()
     {
         Assert.Equal("x=9.10 y=2.53 ground=False wall=True | x=8.04 y=2.83 ground=False wall=False",
             Found(Play("stick 1 0, wait 75, press buttonSouth, wait 20, show, stick 0 0, press buttonSouth, wait 5, show"), "x=\\S+ y.*wall=\\S+"));
+    }
+
+    [Fact]
+    public void DashThrowsOnceUntilLanding()
+    {
+        Assert.Equal("x=3.40 y=0.50 | dashes=1 | x=6.90 y=2.98 | dashes=0 | x=7.00 y=2.97 | dashes=0 | x=9.10 y=0.50 | dashes=1",
+            Found(Play("stick 1 0, press buttonEast, wait 10, show, stick 0 0, press buttonSouth, wait 12, "
+            + "stick 1 0, press buttonEast, wait 11, show, press buttonEast, show, wait 80, show"), "x=\\S+ y=[\\d.]+(?= )|dashes=\\S+"));
+    }
+
+    [Fact]
+    public void SecretSequenceNeedsEveryEntry()
+    {
+        string end = "stick -1 0, stick 0 0, stick 1 0, stick 0 0, stick -1 0, stick 0 0, stick 1 0, stick 0 0, press buttonEast, press buttonSouth, press start";
+        Assert.Contains("Secret !", Play("stick 0 1, stick 0 0, stick 0 1, stick 0 0, stick 0 -1, stick 0 0, stick 0 -1, stick 0 0, " + end));
+        Assert.DoesNotContain("Secret !", Play("stick 0 1, stick 0 0, stick 0 1, stick 0 0, stick 1 0, stick 0 0, " + end));
+    }
+
+    [Fact]
+    public void PickUpHidesListsAndShowsItemsInOrder()
+    {
+        Assert.Equal("inventory Sword | slots=Sword,-,-,- | Sword=hidden Shield=5.00,0.50 | inventory Sword,Shield | slots=Sword,Shield,-,- | Sword=hidden Shield=hidden",
+            Found(Play("stick 1 0, wait 25, show, wait 20, show"), "inventory \\S+|slots=\\S+|Sword=\\S+ \\S+"));
     }
 
     [Fact]
@@ -47,5 +77,19 @@ public class GameTests
     {
         Assert.Equal("player x=4.10 | slots=Sword,-,-,- | Shield=5.45,0.50 | player x=4.10 | slots=-,-,-,- | Shield=5.45,0.50",
             Found(Play("stick 1 0, wait 40, stick 0 0, scroll 1, wait 1, key E, show, key E, key E, show"), "player x=\\S+|slots=\\S+|Shield=\\S+|\\w+Exception"));
+    }
+
+    [Fact]
+    public void TalkTypesTheLinesOnceInsideTheZone()
+    {
+        Assert.Equal("dialogue \"\" | dialogue \"hell\" | peut pas frere | terminer | dialogue \"...\"",
+            Found(Play("key Space, show, stick -1 0, wait 59, stick 0 0, key Space, wait 3, show, key Space, wait 300, show"), "dialogue .*|peut pas frere|terminer"));
+    }
+
+    [Fact]
+    public void CameraLagsThenSettlesOnThePlayer()
+    {
+        Assert.Equal("x=2.00 y=0.50 | x=0.78 y=0.50 | x=2.00 y=0.50 | x=2.00 y=0.50",
+            Found(Play("stick 1 0, wait 19, show, stick 0 0, wait 100, show"), "x=\\S+ y=[\\d.]+"));
     }
 }
