@@ -103,7 +103,6 @@ public static class Program
     private static Item MakeItem(string name, float x)
     {
         Item item = Box(name, x, 0.5f, 1, 1, trigger: true).AddComponent<Item>();
-        Field(item, "nom").SetValue(item, name);
         Field(item, "icone").SetValue(item, new Sprite { texture = new Texture2D { name = name } });
         return item;
     }

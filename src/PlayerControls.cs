@@ -14,10 +14,10 @@ public class PlayerControls
 
     public class PlayerActions
     {
-        public InputAction Move { get; } = new InputAction("Move", "<Gamepad>/leftStick");
-        public InputAction Jump { get; } = new InputAction("Jump", "<Gamepad>/buttonSouth");
-        public InputAction B { get; } = new InputAction("B", "<Gamepad>/buttonEast");
-        public InputAction StartEntrer { get; } = new InputAction("StartEntrer", "<Gamepad>/start");
+        public InputAction Move { get; } = new InputAction("<Gamepad>/leftStick");
+        public InputAction Jump { get; } = new InputAction("<Gamepad>/buttonSouth");
+        public InputAction B { get; } = new InputAction("<Gamepad>/buttonEast");
+        public InputAction StartEntrer { get; } = new InputAction("<Gamepad>/start");
 
         public InputAction[] All => new[] { Move, Jump, B, StartEntrer };
     }

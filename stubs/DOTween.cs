@@ -8,7 +8,6 @@ namespace DG.Tweening
 {
     public enum ShakeRandomnessMode
     {
-        Full,
         Harmonic
     }
 
@@ -16,7 +15,6 @@ namespace DG.Tweening
     {
         private static readonly Random random = new Random();
 
-        // Each frame a fresh offset of at most strength takes the last one's place; none at the end.
         public static void DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut, ShakeRandomnessMode randomnessMode) =>
             Engine.StartCoroutine(Shake(target, duration, strength));
 

@@ -11,7 +11,7 @@ namespace UnityEngine.InputSystem
         private static readonly HashSet<InputAction> enabled = new HashSet<InputAction>();
         private readonly string binding;
 
-        public InputAction(string name, string binding) => this.binding = binding;
+        public InputAction(string binding) => this.binding = binding;
 
         public event Action<CallbackContext> performed;
         public event Action<CallbackContext> canceled;

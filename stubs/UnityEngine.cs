@@ -1,5 +1,5 @@
-// Stand-in for Unity (UnityEngine), not the real engine: the members that the game's scripts and the
-// example call, and a plain player loop that the example drives, so that the scripts run here.
+// Stand-in for Unity (UnityEngine), not the real engine: the members that the scripts and the example
+// call, and a plain player loop that the example drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -78,11 +78,7 @@ namespace UnityEngine
         public string name;
     }
 
-    public class Texture : Object
-    {
-    }
-
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
     }
 
@@ -300,6 +296,6 @@ namespace UnityEngine.UI
 {
     public class RawImage : MonoBehaviour
     {
-        public Texture texture;
+        public Texture2D texture;
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Each test starts the example on a fresh scene, types its commands and reads what it prints.
 public class GameTests
 {
     private static string Play(string commands)
