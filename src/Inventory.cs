@@ -40,7 +40,7 @@ public class Inventory : MonoBehaviour
         // The Count check matters because ItemChoisi is -1 when the list is empty.
         if (Input.GetKeyDown(KeyCode.E)&&itemList.Count != 0)//items ont été lacher
         {
-            RemoveItem(itemList[ItemChoisi]);
+            RemoveItem(itemList[Mathf.Clamp(ItemChoisi, 0, itemList.Count - 1)]);
         }
         // R and F change the selection without moving the cursor. Only the mouse wheel moves both.
         if (Input.GetKeyDown(KeyCode.R))//var item change

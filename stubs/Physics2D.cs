@@ -115,6 +115,7 @@ namespace UnityEngine
                 }
             }
             Notify(touching, nowTouching, "OnCollisionEnter2D");
+            Notify(nowTouching, touching, "OnCollisionExit2D");
             Notify(overlapping, nowOverlapping, "OnTriggerEnter2D");
             Notify(nowOverlapping, overlapping, "OnTriggerExit2D");
             touching = nowTouching;
@@ -147,7 +148,7 @@ namespace UnityEngine
             {
                 foreach ((BoxCollider2D self, BoxCollider2D other) in new[] { (a, b), (b, a) })
                 {
-                    object argument = message == "OnCollisionEnter2D" ? new Collision2D { gameObject = other.gameObject } : other;
+                    object argument = message.StartsWith("OnCollision") ? new Collision2D { gameObject = other.gameObject } : other;
                     Engine.Send(self.gameObject, message, argument);
                 }
             }

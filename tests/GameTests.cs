@@ -37,8 +37,9 @@ public class GameTests
     [Fact]
     public void WallJumpPushesAnAirbornePlayerAway()
     {
-        Assert.Equal("x=9.10 y=2.53 ground=False wall=True | x=8.04 y=2.83 ground=False wall=False",
-            Found(Play("stick 1 0, wait 75, press buttonSouth, wait 20, show, stick 0 0, press buttonSouth, wait 5, show"), "x=\\S+ y.*wall=\\S+"));
+        Assert.Equal("x=9.10 y=2.93 ground=False wall=True | x=8.04 y=2.86 ground=False wall=False",
+            Found(Play("stick 1 0, wait 95, stick -1 0, wait 10, press buttonSouth, wait 3, press buttonSouth, wait 3, "
+            + "stick 1 0, wait 25, show, stick 0 0, press buttonSouth, wait 5, show"), "x=\\S+ y.*wall=\\S+"));
     }
 
     [Fact]
@@ -75,7 +76,7 @@ public class GameTests
     public void DropPutsTheItemBesideThePlayerAndClearsItsSlot()
     {
         Assert.Equal("player x=4.10 | slots=Sword,-,-,- | Shield=5.45,0.50 | player x=4.10 | slots=-,-,-,- | Shield=5.45,0.50",
-            Found(Play("stick 1 0, wait 40, stick 0 0, scroll 1, wait 1, key E, show, key E, key E, show"), "player x=\\S+|slots=\\S+|Shield=\\S+|\\w+Exception"));
+            Found(Play("stick 1 0, wait 40, stick 0 0, scroll 1, scroll 1, key E, show, key E, key E, show"), "player x=\\S+|slots=\\S+|Shield=\\S+|\\w+Exception"));
     }
 
     [Fact]

@@ -107,6 +107,13 @@ namespace MainGame
                 isOnWall = true;
             }
         }
+        private void OnCollisionExit2D(Collision2D collision)
+        {
+            if (collision.gameObject.CompareTag("Wall"))
+            {
+                isOnWall = false;
+            }
+        }
         void Start()
         {
             // Compare indexes this list by position, so it must hold these 11 entries, ending with
