@@ -54,6 +54,7 @@ namespace MainGame
         void OnDisable()
         {
             controls.Disable();
+            controls = new PlayerControls();
         }
         private void WIPname()
         {
@@ -179,7 +180,7 @@ namespace MainGame
             private void OnDrawGizmos()
             {
                 Gizmos.color = Color.blue;
-                Gizmos.DrawLine(transform.position, Vector2.down);
+                Gizmos.DrawLine(transform.position, (Vector2)transform.position + Vector2.down);
             }
             private bool Compare()
             {

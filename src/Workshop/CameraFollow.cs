@@ -20,7 +20,7 @@ namespace Workshop
         /// </summary>
         private void LateUpdate()
         {
-            Vector3 targetPos = new Vector3(player.position.x, player.position.y, transform.position.z);
+            Vector3 targetPos = new Vector3(player.position.x + offSet.x, player.position.y + offSet.y, transform.position.z);
 
             // The velocity is carried between frames by reference.
             transform.position = Vector3.SmoothDamp(transform.position, targetPos, ref velocity, followTime);
