@@ -142,7 +142,7 @@ public static class Program
         structure.timePerText = 0.02f;
         structure.speedText = 0.02f;
         structure.readingTime = 0.1f;
-        structure.trigger = npc.AddComponent<Trfigger>();
+        structure.trigger = npc.AddComponent<Trigger>();
         structure.dialogueText = dialogue = new GameObject("Dialogue").AddComponent<TextMeshPro>();
         structure.textUI = new GameObject("TextUI");
     }

@@ -17,7 +17,7 @@ public class Structure : MonoBehaviour
     [Header ("Autres")]
     public GameObject[] listObjects;
     public GameObject textUI;
-    public Trfigger trigger;
+    public Trigger trigger;
 
     void Start()
     {

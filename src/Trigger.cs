@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The zone around a structure: isIn is true while the player is inside its trigger box.
 /// </summary>
-public class Trfigger : MonoBehaviour
+public class Trigger : MonoBehaviour
 {
     public bool isIn;
 
