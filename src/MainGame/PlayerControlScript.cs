@@ -42,7 +42,7 @@ namespace MainGame
             // direction and this records that value.
             controls.Player.Move.performed += ctx => combinaisons.Add(moveInput);
             controls.Player.Move.performed += ctx => Compare();
-            controls.Player.B.performed += ctx => WIPname();
+            controls.Player.B.performed += ctx => DashSituation();
             // Non-direction buttons are recorded as markers: 2 for the dash button, 3 for jump and
             // 4 for start.
             controls.Player.Jump.performed += ctx => combinaisons.Add(new Vector2(3, 0));
@@ -56,7 +56,7 @@ namespace MainGame
             controls.Disable();
             controls = new PlayerControls();
         }
-        private void WIPname()
+        private void DashSituation()
         {
             // The dash marker is recorded only when a dash actually starts, so a blocked press
             // does not advance or break the sequence.
