@@ -26,7 +26,7 @@ public class Inventory : MonoBehaviour
     public List<Stack> stack;
     
 
-    public void SetListItem(List<Item> listItem2) { itemList = listItem2; }
+    public void SetListItem(List<Item> listItem) { itemList = listItem; }
 
     void Start()
     {
